@@ -204,7 +204,7 @@ public partial class GameEngine : MonoBehaviour {
 						}
 					}
 				}
-				if (StageManager.GetInstance().IsGatherPiggy())
+				if (StageManager.GetInstance().IsGatherPig())
 				{
 					for (int r = row - 1; r >= 0; r--)
 					{
@@ -470,19 +470,23 @@ public partial class GameEngine : MonoBehaviour {
 	public void StartupViewWindowMove()
 	{
 		if (row <= 10)
-		{
-			gameInitFinished = true;
-			lastMatchTime = DateTime.Now;
-			CheckPigDuplicate();
-			CheckTwoLight();
-			CheckEmptyCubeAll();
-
-			// Asks for a delayed check of whether any swap is possible, counted from frame 0.
-			_pendingCheckIfCanSwitch = true;
-			_pendingCheckFrameIndex = 0;
-		}
+			FinishStartup();
 		else
 			MoveViewWindowTo(row - 10);
+	}
+
+	// 开局完成：a short board at once, a tall one when its startup slide ends.
+	void FinishStartup()
+	{
+		gameInitFinished = true;
+		lastMatchTime = DateTime.Now;
+		CheckPigDuplicate();
+		CheckTwoLight();
+		CheckEmptyCubeAll();
+
+		// Asks for a delayed check of whether any swap is possible, counted from frame 0.
+		_pendingCheckIfCanSwitch = true;
+		_pendingCheckFrameIndex = 0;
 	}
 
 	// 初始化窗口大小

@@ -27,7 +27,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(1, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(1);
+            PurchaseComplete(1);
         }
         else if (result.Equals("5000C"))
         {
@@ -35,7 +35,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(2, Umeng.GA.PaySource.AppStore, 5000);
-            DataServerManager.GetInstance().UploadPaymentData(2);
+            PurchaseComplete(2);
         }
         else if (result.Equals("12000C"))
         {
@@ -43,7 +43,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(4, Umeng.GA.PaySource.AppStore, 12000);
-            DataServerManager.GetInstance().UploadPaymentData(4);
+            PurchaseComplete(4);
         }
         else if (result.Equals("21000C"))
         {
@@ -51,7 +51,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(6, Umeng.GA.PaySource.AppStore, 21000);
-            DataServerManager.GetInstance().UploadPaymentData(6);
+            PurchaseComplete(6);
         }
         else if (result.Equals("32000C"))
         {
@@ -59,7 +59,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(8, Umeng.GA.PaySource.AppStore, 32000);
-            DataServerManager.GetInstance().UploadPaymentData(8);
+            PurchaseComplete(8);
         }
         else if (result.Equals("45000C"))
         {
@@ -67,7 +67,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(10, Umeng.GA.PaySource.AppStore, 45000);
-            DataServerManager.GetInstance().UploadPaymentData(10);
+            PurchaseComplete(10);
         }
         else if (result.Equals("99999C"))
         {
@@ -75,7 +75,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(18, Umeng.GA.PaySource.AppStore, 99999);
-            DataServerManager.GetInstance().UploadPaymentData(18);
+            PurchaseComplete(18);
         }
         else if (result.Equals("199999C"))
         {
@@ -83,7 +83,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(34, Umeng.GA.PaySource.AppStore, 199999);
-            DataServerManager.GetInstance().UploadPaymentData(34);
+            PurchaseComplete(34);
         }
         else if (result.Equals("399999C"))
         {
@@ -91,7 +91,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(60, Umeng.GA.PaySource.AppStore, 399999);
-            DataServerManager.GetInstance().UploadPaymentData(60);
+            PurchaseComplete(60);
         }
         else if (result.Equals("599999C"))
         {
@@ -99,7 +99,7 @@ public partial class GameEngine : MonoBehaviour
             MessageWindow.GetInstance().ShowWarning("Purchase succeed. Have fun!");
             IAPConnection.GetInstance().Purchasing = false;
             Umeng.GA.Pay(80, Umeng.GA.PaySource.AppStore, 599999);
-            DataServerManager.GetInstance().UploadPaymentData(80);
+            PurchaseComplete(80);
         }
         else if (result.Equals("2MIN"))
         {
@@ -107,7 +107,7 @@ public partial class GameEngine : MonoBehaviour
             IAPConnection.GetInstance().Purchasing = false;
             UserManager.GetInstance().Plus2Min = true;
             Umeng.GA.Pay(3, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(3);
+            PurchaseComplete(3);
         }
         else if (result.Equals("5MIN"))
         {
@@ -115,7 +115,7 @@ public partial class GameEngine : MonoBehaviour
             IAPConnection.GetInstance().Purchasing = false;
             UserManager.GetInstance().Plus5Min = true;
             Umeng.GA.Pay(6, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(6);
+            PurchaseComplete(6);
         }
         else if (result.Equals("REMOVEAD"))
         {
@@ -125,7 +125,7 @@ public partial class GameEngine : MonoBehaviour
             AdBannerManager.GetInstance().DisableAd();
             MyUIRoot.GetInstance().ResetGameEnginePos();
             Umeng.GA.Pay(2, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(2);
+            PurchaseComplete(2);
         }
         else if (result.Equals("Pack1"))
         {
@@ -136,7 +136,7 @@ public partial class GameEngine : MonoBehaviour
             PackageManager.GetInstance().AddBooster(2, 4);
             PackageManager.GetInstance().AddBooster(8, 1);
             Umeng.GA.Pay(10, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(10);
+            PurchaseComplete(10);
         }
         else if (result.Equals("Pack2"))
         {
@@ -147,7 +147,7 @@ public partial class GameEngine : MonoBehaviour
             PackageManager.GetInstance().AddBooster(4, 6);
             PackageManager.GetInstance().AddBooster(10, 2);
             Umeng.GA.Pay(20, Umeng.GA.PaySource.AppStore, 2000);
-            DataServerManager.GetInstance().UploadPaymentData(20);
+            PurchaseComplete(20);
         }
         else if (result.Equals("FAIL"))
         {

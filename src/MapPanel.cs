@@ -11,7 +11,7 @@ public class MapPanel : MonoBehaviour {
 	public const int CAMERA_Z_BASE_DEPTH = (835);
 	private UIPanel mapPanel;
 	public GameObject contentWrapperObj;
-	public int stageNum = 160;
+	public int stageNum = STAGE_NUM;
 	GameObject[] stages;
 	UIPanel _dragPannel;
 	private int magicMapYOffset;
@@ -30,8 +30,7 @@ public class MapPanel : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// stageNum sizes the array, but several loops run to STAGE_NUM; STAGE_NUM must not exceed
-		// stageNum or stages[i] goes out of range.
+		// stageNum sizes the array; several loops run to STAGE_NUM, so it covers STAGE_NUM.
 		stages = new GameObject[stageNum];
 		
 

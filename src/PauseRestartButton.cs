@@ -20,7 +20,7 @@ public class PauseRestartButton : MonoBehaviour {
 
 		// Without a free continue and with too few coins, opens the purchase prompt and leaves the
 		// round untouched.
-		if (!ShareManager.GetInstance().IsFreeContinue
+		if (!PackageManager.GetInstance().IsFreeContinue
 		    && UserManager.GetInstance().Corns < GameEngine.GetInstance().FreeContinueCost) {
 			MusicManager.GetInstance ().PlayButtonClickSound ();
 
@@ -33,8 +33,6 @@ public class PauseRestartButton : MonoBehaviour {
 		MessageWindow.GetInstance().StageFailedClose ();
 		MusicManager.GetInstance().PlaySE(19, 100, 2);
 
-		// This checks PackageManager, while the guard above checks ShareManager; both flags decide
-		// whether coins are charged.
 		if (!PackageManager.GetInstance ().IsFreeContinue) 
 		{
 			UserManager.GetInstance ().UseCorns (GameEngine.GetInstance ().FreeContinueCost);

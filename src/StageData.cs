@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public partial class StageData
 {
@@ -10,9 +8,8 @@ public partial class StageData
     /// </summary>
     private void GetStageFrameDataArray(int stage)
     {
-        // These are assignments, not copies. If the array types are reference types, writing into
-        // _dataArrow and the other fields also changes the shared default arrays seen by later
-        // stages.
+        // These are assignments, not copies: GetStageData copies the selected arrays, so the
+        // shared default arrays are never written.
         _dataArrow = stageDefaultArrowData;
         _dataBorder = stageDefaultBorderData;
         _dataVolution = stageDefaultVolutionData;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using Facebook.Unity;
 
 /// <summary>
 /// 游戏关卡处理器
@@ -984,13 +983,13 @@ public partial class StageManager
     }
 
     /// <summary>
-    /// Always returns 0, whatever the stage holds.
+    /// The number of wall cells of the loaded stage.
     /// </summary>
     public int WallBlockNum
     {
         get
         {
-            return 0;
+            return wallNum;
         }
     }
 
