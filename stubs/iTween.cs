@@ -53,8 +53,8 @@ public class iTween : MonoBehaviour
 	{
 		_elapsed += Time.deltaTime;
 		float time = Convert.ToSingle(_args["time"] ?? 1f);
-		float f = time <= 0 || _elapsed >= time ? 1 : _elapsed / time;
-		Vector3 v = _from + (_to - _from) * f;
+		float f = _elapsed + 0.0001f >= time ? 1 : _elapsed / time;
+		Vector3 v = f < 1 ? _from + (_to - _from) * f : _to;
 		if (_scale)
 			transform.localScale = v;
 		else
