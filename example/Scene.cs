@@ -43,7 +43,7 @@ public static class Scene
 		new GameObject("MusicManager").AddComponent<MusicManager>().seClips = clips;
 
 		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
+		uiRoot.AddComponent<UIRoot>().manualHeight = 960;
 		Child(uiRoot, "Camera").AddComponent<Camera>();
 
 		// 游戏界面 (view 2)
