@@ -17,7 +17,7 @@ public partial class GameEngine : MonoBehaviour
 	public int colum;
 	public int tileWidth = 71;
 	public int tileHeight = 80;
-	public int acturalRow;	// 窗口显示的行数，最多10行
+	int acturalRow;	// 窗口显示的行数，最多10行
 	public int FlyingBeansNum;
 	public int FlyingHoneyNum;
 

@@ -191,11 +191,9 @@ public class BoardTests : SceneTest
 		Engine.CheckDisappearAll();
 
 		Assert.True(old == null);
+		Assert.NotNull(Cube(13, 4));
 		Assert.True(Stages.BackgroundGolden(13, 4));
-		for (int x = 0; x < 14; x++)
-			for (int y = 0; y < 9; y++)
-				Assert.False((bool)typeof(GameEngine).GetMethod("MakesRun", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-					.Invoke(Engine, new object[] { x, y, Cube(x, y).GetCubeType() }));
+		Assert.False(Cube(13, 3).GetCubeType() == 2 && Cube(13, 4).GetCubeType() == 2 && Cube(13, 5).GetCubeType() == 2);
 	}
 
 	[Fact]

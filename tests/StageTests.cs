@@ -13,6 +13,7 @@ public class StageTests : SceneTest
 		Assert.Equal(9, Engine.colum);
 		Assert.Equal(30, Field(Stages, "_stageMoves"));
 		Assert.Equal(5, Stages.CubeTypeCount);
+		Assert.Equal(1000, Stages.TargetScore);
 		Assert.Equal(2, UserManager.GetInstance().Stage);
 		Assert.Equal(new[] { 1, 1, 2, 0 }, new[] { Stages.GetGatherTarget(1), Stages.GetGatherTarget(2), Stages.GetGatherTarget(3), Stages.GetGatherTarget(4) });
 		Assert.True(Stages.GetGatherTargetEnable(3));
