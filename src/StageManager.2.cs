@@ -132,7 +132,7 @@ public partial class StageManager
 
     private bool IsPlayableCell(int x, int y)
     {
-        return x >= 0 && x < row && y >= 0 && y < colum && !BackgroundWallSingle(x, y);
+        return OnBoard(x, y) && !BackgroundWallSingle(x, y);
     }
 
     /// <summary>
