@@ -45,10 +45,6 @@ public class MapPanel : MonoBehaviour {
 		playerObj = transform.Find("AAATempO").Find("Player-Obj").gameObject;
 		UpdateCloudMusk ();
 
-		// Centres on the stage after the highest one reached; GoStage clamps a value past
-		// STAGE_NUM back to it.
-		GoStage (StageManager.HighestStage + 1);
-
 		mapPanel = GetComponent (typeof(UIPanel)) as UIPanel;
 		mapPanel.clipRange=new Vector4(0,0,2000,Screen.height*MyUIRoot.GetInstance().UICameraSize());	
 
@@ -69,6 +65,10 @@ public class MapPanel : MonoBehaviour {
 		// scroll past the screen edge.
 		yOffMin = Screen.height*MyUIRoot.GetInstance ().UICameraSize ()/2 - 641;
 		yOffMax = 38490 - yOffMin;
+
+		// Centres on the stage after the highest one reached, once the clip range and the clamp
+		// limits are set; GoStage clamps a value past STAGE_NUM back to it.
+		GoStage (StageManager.HighestStage + 1);
 
 		// magicMapYOffset is never assigned here, so the wrapper starts at y 0.
 		contentWrapperObj.transform.localPosition = new Vector3(0, magicMapYOffset, 0);
@@ -167,6 +167,7 @@ public class MapPanel : MonoBehaviour {
 	/// </summary>
 	public void StartTourFromStage1()
 	{
+		_tourMapYPos = 0;
 		SetMapY (0);
 		_touringFlag = true;
 		_touringStageNum = 1;

@@ -62,13 +62,14 @@ public class MyUIRoot : MonoBehaviour {
 		_uiRoot = GetComponent (typeof(UIRoot)) as UIRoot;
 		_uiCamera = _uiRoot.transform.Find ("Camera").GetComponent (typeof(Camera)) as Camera;
 
-		// Units per pixel for an orthographic camera spanning 2 world units of height.
-		pixelDist = 2.0f / _uiRoot.manualHeight;
-
 		gameEngine = GameObject.Find ("GameEngine").gameObject;
 		gameAnchor = gameEngine.transform.Find ("Anchor").gameObject;
 
 		ResetGameEnginePos ();
+
+		// Units per pixel for an orthographic camera spanning 2 world units of height, once
+		// manualHeight is the screen height.
+		pixelDist = 2.0f / _uiRoot.manualHeight;
 	}
 
 	public void DisplayTestText()

@@ -394,9 +394,8 @@ public partial class StageManager
 
     public void SetToStageWithoutReset(int t)
     {
-        // Keys use i + 1, so this loop writes stages 2 to t+1 and leaves stage 1 as it was. Stages
-        // after t+1 are not touched.
-        for (int i = 1; i <= t; ++i)
+        // Keys are 1-based, so this covers stages 1 to t. Stages after t are not touched.
+        for (int i = 0; i < t; ++i)
         {
             PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 0);   //un-locked player pre-saved stages
             PlayerPrefs.SetInt(SCORE_RECORD_PREFIX + (i + 1).ToString(), 150);
@@ -417,9 +416,9 @@ public partial class StageManager
     /// <param name="t">T.</param>
     public void SetToStage(int t)
     {
-        // Same key range as SetToStageWithoutReset: stages 2 to t+1 are unlocked with score 150
+        // Same key range as SetToStageWithoutReset: stages 1 to t are unlocked with score 150
         // and 1 or 2 stars.
-        for (int i = 1; i <= t; ++i)
+        for (int i = 0; i < t; ++i)
         {
             PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 0);   //un-locked player pre-saved stages
             PlayerPrefs.SetInt(SCORE_RECORD_PREFIX + (i + 1).ToString(), 150);
@@ -428,8 +427,8 @@ public partial class StageManager
 
         PlayerPrefs.SetInt(HIGHEST_STAGE_RECORD_PREFIX, t);
 
-        // Locks and clears keys t+2 to STAGE_NUM+1, so everything past the unlocked range starts
-        // fresh.
+        // Locks and clears keys t+2 to STAGE_NUM+1, so everything past the next stage, t+1,
+        // starts fresh.
         for (int i = (t + 1); i <= MapPanel.STAGE_NUM; ++i)
         {
             PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 1);

@@ -20,10 +20,10 @@ public class WaterFlowScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		fishFrameIndex ++;
-		// After frame 60 the counter resets and the first image is shown again.
-		if(fishFrameIndex > 60)
+		// After frame 61 the counter wraps to 2 and the first image is shown again.
+		if(fishFrameIndex > 61)
 		{
-			fishFrameIndex=0;
+			fishFrameIndex=2;
 			_sprite.spriteName = "waterflow0001";
 			return;
 		}

@@ -46,12 +46,15 @@ public class WenHaoSniff : MonoBehaviour {
 
 	/// <summary>
 	/// Each move callback checks sniff first; turning sniff off ends the loop after the current
-	/// tween finishes.
+	/// tween finishes, back at the original position.
 	/// </summary>
 	void MoveUpFinish()
 	{
 		if (!sniff)
-						return;
+		{
+			transform.localPosition = origPosition;
+			return;
+		}
 		iTween.MoveTo (gameObject, iTween.Hash (
 		"position", origPosition, "time", tweenTime,"islocal",true,"onComplete","MoveDownFinish","onCompleteTarget",gameObject));	
 	}

@@ -52,6 +52,14 @@ public class ScreenTests : SceneTest
 		Assert.Same(Stage(310), map.GetStageObject(310));
 		Assert.Equal(new Vector3(0, 5 * Scene.STAGE_GAP), map.GetStagePosition(5));
 		Assert.Equal(new Vector3(0, 0), map.GetStagePosition(311));
+
+		// A stage above the clamp limit the map starts with, 9798, is centred too.
+		Scene.Build();
+		Stages.SyncToStageByFacebook(100);
+		EngineLoop.RunFrames(1);
+		map = MapPanel.GetInstance();
+		Assert.Equal(-101 * Scene.STAGE_GAP, map.transform.localPosition.y);
+		Assert.Equal(101 * Scene.STAGE_GAP, ((UIPanel)map.GetComponent(typeof(UIPanel))).clipRange.y);
 	}
 
 	[Fact]
@@ -82,7 +90,7 @@ public class ScreenTests : SceneTest
 		Assert.Equal(640f / 1080, root.UICameraSize(), 5);
 		Assert.Equal(2f / 1920, engine.localScale.x, 7);
 		Assert.Equal(-655f / 1920, engine.localPosition.y, 6);
-		Assert.Equal(2f / 960, root.PixelDist, 7);
+		Assert.Equal(2f / 1920, root.PixelDist, 7);
 		Transform anchor = engine.Find("Anchor");
 		Assert.Equal(0.95f, anchor.localScale.x, 5);
 		Assert.Equal(16, anchor.localPosition.x, 3);
@@ -178,7 +186,7 @@ public class ScreenTests : SceneTest
 
 		sniff.Sniff(false);
 		EngineLoop.RunFrames(30);
-		Assert.Equal(5, sniff.transform.localPosition.y);
+		Assert.Equal(0, sniff.transform.localPosition.y);
 		Assert.Null(sniff.gameObject.GetComponent<iTween>());
 	}
 
@@ -189,11 +197,10 @@ public class ScreenTests : SceneTest
 		Assert.Contains("cow1", cow);
 		Assert.Contains("cow2", cow);
 
-		List<string> water = SpritesOver("waterFlow", 122);
-		int loop = water.IndexOf("waterflow0001");
-		Assert.Equal("waterflow0001", water[loop + 2]);
-		Assert.Equal("waterflow0030", water[loop + 60]);
-		Assert.Equal("waterflow0001", water[loop + 61]);
+		List<string> water = SpritesOver("waterFlow", 120);	// two loops of 30 images, two frames each
+		Assert.Equal(4, water.FindAll(name => name == "waterflow0001").Count);
+		Assert.Equal(4, water.FindAll(name => name == "waterflow0030").Count);
+		Assert.Equal("waterflow0002", water[water.IndexOf("waterflow0001") + 2]);
 
 		List<string> fish = SpritesOver("fishSprite", 3000);
 		int jump = fish.IndexOf("fish0001");
