@@ -39,9 +39,9 @@ public class BallBulletScript : MonoBehaviour {
 		{
 			if(targetScript!=null && !targetScript.IsPowerCube())
 			{
-				targetScript.ChangeCubeType(745);
+				targetScript.ChangeCubeType(GameCube.BALL);
 				targetScript.OutputNum = 1;
-				GameEngine.GetInstance().NotifyCubeTypeChanged(targetScript.GetCOX(), targetScript.GetCOY(), 745, targetScript);
+				GameEngine.GetInstance().NotifyCubeTypeChanged(targetScript.GetCOX(), targetScript.GetCOY(), GameCube.BALL, targetScript);
 			}
 			
 			Destroy(gameObject);

@@ -38,8 +38,8 @@ public class EggyBulletScript : MonoBehaviour {
 		{
 			if(targetScript!=null && !targetScript.IsPowerCube())
 			{
-				targetScript.ChangeCubeType(760);
-				GameEngine.GetInstance().NotifyCubeTypeChanged(targetScript.GetCOX(), targetScript.GetCOY(), 760, targetScript);
+				targetScript.ChangeCubeType(GameCube.EGGY);
+				GameEngine.GetInstance().NotifyCubeTypeChanged(targetScript.GetCOX(), targetScript.GetCOY(), GameCube.EGGY, targetScript);
 			}
 			
 			Destroy(gameObject);

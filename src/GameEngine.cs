@@ -744,7 +744,7 @@ public partial class GameEngine : MonoBehaviour
 		}
 		
 		GameCube scriptGameCube = (GameCube)_cubeData[xCo, yCo].GetComponent(typeof(GameCube));
-		return scriptGameCube.GetCubeType() == 6;
+		return scriptGameCube.GetCubeType() == GameCube.CUBE6;
 	}
 	public bool IsCubePumpkin(int xCo, int yCo) {
 		if (xCo < 0 || xCo >= this.row) {

@@ -8,7 +8,7 @@ public class MapPanel : MonoBehaviour {
 	private static MapPanel _instance;
 	private GameObject playerObj;
 	public static int STAGE_NUM = 310;
-	public const int CAMERA_Z_BASE_DEPTH = (835);
+	public const int CAMERA_Z_BASE_DEPTH = 835;
 	private UIPanel mapPanel;
 	public GameObject contentWrapperObj;
 	public int stageNum = STAGE_NUM;
@@ -52,7 +52,7 @@ public class MapPanel : MonoBehaviour {
 		// width, so the map keeps its framing on either shape.
 		if(Screen.height*0.6666667f>Screen.width)
 		{
-			transform.parent.localPosition = new Vector3(0, 0, 835.0f*(Screen.height*MyUIRoot.GetInstance().UICameraSize())/960.0f);
+			transform.parent.localPosition = new Vector3(0, 0, CAMERA_Z_BASE_DEPTH*(Screen.height*MyUIRoot.GetInstance().UICameraSize())/960.0f);
 		}
 		else
 		{

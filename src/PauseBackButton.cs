@@ -9,9 +9,9 @@ public class PauseBackButton : MonoBehaviour {
 	void OnClick()
 	{
 		MusicManager.GetInstance ().PlayButtonClickSound ();
-		// Shows a confirmation; the number 7 selects the message type handled by MessageWindow.
+		// Shows a confirmation of the quit-round message type handled by MessageWindow.
 		MessageWindow.GetInstance ().ShowMessage ("Quit Game", 
 		                                          "Are you sure give up this round?",
-		                                          7);
+		                                          MessageWindow.TYPE_QUIT_ROUND);
 	}
 }

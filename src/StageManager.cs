@@ -59,7 +59,7 @@ public partial class StageManager
         }
 
         // Cube type 3 must never be a gather target.
-        if (IsCubeTypeInGather(3))
+        if (IsCubeTypeInGather(GameCube.COINS))
         {
             Debug.Log("Stage " + level + " WRONG  cube 3-coins!");
         }
@@ -76,22 +76,22 @@ public partial class StageManager
 
             // The UFOs on the board must cover every slot that asks for them. For example, 5 UFOs
             // with a target of 6 gets logged.
-            if (StageData.GetInstance().GetGatherType(1) == 751 && ufo < _gatherTarget1)
+            if (StageData.GetInstance().GetGatherType(1) == GameCube.UFO && ufo < _gatherTarget1)
             {
                 Debug.Log("Stage " + level + " ufo number wrong!" + "====target=" + ufo + " and gather=" + _gatherTarget1);
             }
 
-            if (StageData.GetInstance().GetGatherType(2) == 751 && ufo < _gatherTarget2)
+            if (StageData.GetInstance().GetGatherType(2) == GameCube.UFO && ufo < _gatherTarget2)
             {
                 Debug.Log("Stage " + level + " ufo number wrong!" + "====target=" + ufo + " and gather=" + _gatherTarget2);
             }
 
-            if (StageData.GetInstance().GetGatherType(3) == 751 && ufo < _gatherTarget3)
+            if (StageData.GetInstance().GetGatherType(3) == GameCube.UFO && ufo < _gatherTarget3)
             {
                 Debug.Log("Stage " + level + " ufo number wrong!" + "====target=" + ufo + " and gather=" + _gatherTarget3);
             }
 
-            if (StageData.GetInstance().GetGatherType(4) == 751 && ufo < _gatherTarget4)
+            if (StageData.GetInstance().GetGatherType(4) == GameCube.UFO && ufo < _gatherTarget4)
             {
                 Debug.Log("Stage " + level + " ufo number wrong!" + "====target=" + ufo + " and gather=" + _gatherTarget4);
             }
@@ -101,22 +101,22 @@ public partial class StageManager
         {
             // Same rule as UFOs: the foam count on the board must reach each foam target.
             int foam = StageData.GetInstance().GetStageTargetFoam();
-            if (StageData.GetInstance().GetGatherType(1) == 666 && foam < _gatherTarget1)
+            if (StageData.GetInstance().GetGatherType(1) == GameCube.FOAM && foam < _gatherTarget1)
             {
                 Debug.Log("Stage " + level + " foam number wrong!" + "====target=" + foam + " and gather=" + _gatherTarget1);
             }
 
-            if (StageData.GetInstance().GetGatherType(2) == 666 && foam < _gatherTarget2)
+            if (StageData.GetInstance().GetGatherType(2) == GameCube.FOAM && foam < _gatherTarget2)
             {
                 Debug.Log("Stage " + level + " foam number wrong!" + "====target=" + foam + " and gather=" + _gatherTarget2);
             }
 
-            if (StageData.GetInstance().GetGatherType(3) == 666 && foam < _gatherTarget3)
+            if (StageData.GetInstance().GetGatherType(3) == GameCube.FOAM && foam < _gatherTarget3)
             {
                 Debug.Log("Stage " + level + " foam number wrong!" + "====target=" + foam + " and gather=" + _gatherTarget3);
             }
 
-            if (StageData.GetInstance().GetGatherType(4) == 666 && foam < _gatherTarget4)
+            if (StageData.GetInstance().GetGatherType(4) == GameCube.FOAM && foam < _gatherTarget4)
             {
                 Debug.Log("Stage " + level + " foam number wrong!" + "====target=" + foam + " and gather=" + _gatherTarget4);
             }
@@ -129,22 +129,22 @@ public partial class StageManager
             int candyPot = StageData.GetInstance().GetStageCandyPotNum();
             // Each pot counts for 3 candies. For example, 4 pots allow a target of up to 12, so 13
             // gets logged.
-            if (StageData.GetInstance().GetGatherType(1) == 716 && (candyPot * 3) < _gatherTarget1)
+            if (StageData.GetInstance().GetGatherType(1) == GameCube.CANDY_POT && (candyPot * 3) < _gatherTarget1)
             {
                 Debug.Log("Stage " + level + " candy number wrong!====target pot=" + candyPot + " and gather=" + _gatherTarget1);
             }
 
-            if (StageData.GetInstance().GetGatherType(2) == 716 && (candyPot * 3) < _gatherTarget2)
+            if (StageData.GetInstance().GetGatherType(2) == GameCube.CANDY_POT && (candyPot * 3) < _gatherTarget2)
             {
                 Debug.Log("Stage " + level + " candy number wrong!====target pot=" + candyPot + " and gather=" + _gatherTarget2);
             }
 
-            if (StageData.GetInstance().GetGatherType(3) == 716 && (candyPot * 3) < _gatherTarget3)
+            if (StageData.GetInstance().GetGatherType(3) == GameCube.CANDY_POT && (candyPot * 3) < _gatherTarget3)
             {
                 Debug.Log("Stage " + level + " candy number wrong!====target pot=" + candyPot + " and gather=" + _gatherTarget3);
             }
 
-            if (StageData.GetInstance().GetGatherType(4) == 716 && (candyPot * 3) < _gatherTarget4)
+            if (StageData.GetInstance().GetGatherType(4) == GameCube.CANDY_POT && (candyPot * 3) < _gatherTarget4)
             {
                 Debug.Log("Stage " + level + " candy number wrong!====target pot=" + candyPot + " and gather=" + _gatherTarget4);
             }
@@ -155,22 +155,22 @@ public partial class StageManager
         if (IsGatherMud() && !StageData.GetInstance().HaveWasher() && !StageData.GetInstance().HaveSoap())
         {
             int mud = StageData.GetInstance().GetStageTargetMud();
-            if (StageData.GetInstance().GetGatherType(1) == 18 && (mud) < _gatherTarget1)
+            if (StageData.GetInstance().GetGatherType(1) == GameCube.MUD && mud < _gatherTarget1)
             {
                 Debug.Log("Stage " + level + " mud number wrong!====target=" + mud + " and gather=" + _gatherTarget1);
             }
 
-            if (StageData.GetInstance().GetGatherType(2) == 18 && (mud) < _gatherTarget2)
+            if (StageData.GetInstance().GetGatherType(2) == GameCube.MUD && mud < _gatherTarget2)
             {
                 Debug.Log("Stage " + level + " mud number wrong!====target=" + mud + " and gather=" + _gatherTarget2);
             }
 
-            if (StageData.GetInstance().GetGatherType(3) == 18 && (mud) < _gatherTarget3)
+            if (StageData.GetInstance().GetGatherType(3) == GameCube.MUD && mud < _gatherTarget3)
             {
                 Debug.Log("Stage " + level + " mud number wrong!====target=" + mud + " and gather=" + _gatherTarget3);
             }
 
-            if (StageData.GetInstance().GetGatherType(4) == 18 && (mud) < _gatherTarget4)
+            if (StageData.GetInstance().GetGatherType(4) == GameCube.MUD && mud < _gatherTarget4)
             {
                 Debug.Log("Stage " + level + " mud number wrong!====target=" + mud + " and gather=" + _gatherTarget4);
             }
@@ -180,72 +180,72 @@ public partial class StageManager
         {
             // For a trapped type, a target above 2 is an error. Otherwise the target must equal
             // the number of trapped pieces of that kind on the board.
-            if (StageData.GetInstance().GetGatherType(1) == 22 || StageData.GetInstance().GetGatherType(1) == 23)
+            if (StageData.GetInstance().GetGatherType(1) == GameCube.TRAPPED || StageData.GetInstance().GetGatherType(1) == GameCube.TRAPPED_IN_MUD)
             {
                 if (GetGatherTarget(1) > 2)
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(1) == 22
+                else if (StageData.GetInstance().GetGatherType(1) == GameCube.TRAPPED
                     && GetGatherTarget(1) != StageData.GetInstance().GetStageTargetTrapped())
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(1) == 23
+                else if (StageData.GetInstance().GetGatherType(1) == GameCube.TRAPPED_IN_MUD
                     && GetGatherTarget(1) != StageData.GetInstance().GetStageTargetTrappedInMud())
                 {
                     Debug.Log("Stage " + level + " TrappedInMud target number wrong!====");
                 }
             }
 
-            if (StageData.GetInstance().GetGatherType(2) == 22 || StageData.GetInstance().GetGatherType(2) == 23)
+            if (StageData.GetInstance().GetGatherType(2) == GameCube.TRAPPED || StageData.GetInstance().GetGatherType(2) == GameCube.TRAPPED_IN_MUD)
             {
                 if (GetGatherTarget(2) > 2)
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(2) == 22
+                else if (StageData.GetInstance().GetGatherType(2) == GameCube.TRAPPED
                     && GetGatherTarget(2) != StageData.GetInstance().GetStageTargetTrapped())
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(2) == 23
+                else if (StageData.GetInstance().GetGatherType(2) == GameCube.TRAPPED_IN_MUD
                     && GetGatherTarget(2) != StageData.GetInstance().GetStageTargetTrappedInMud())
                 {
                     Debug.Log("Stage " + level + " TrappedInMud target number wrong!====");
                 }
             }
 
-            if (StageData.GetInstance().GetGatherType(3) == 22 || StageData.GetInstance().GetGatherType(3) == 23)
+            if (StageData.GetInstance().GetGatherType(3) == GameCube.TRAPPED || StageData.GetInstance().GetGatherType(3) == GameCube.TRAPPED_IN_MUD)
             {
                 if (GetGatherTarget(3) > 2)
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(3) == 22
+                else if (StageData.GetInstance().GetGatherType(3) == GameCube.TRAPPED
                     && GetGatherTarget(3) != StageData.GetInstance().GetStageTargetTrapped())
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(3) == 23
+                else if (StageData.GetInstance().GetGatherType(3) == GameCube.TRAPPED_IN_MUD
                     && GetGatherTarget(3) != StageData.GetInstance().GetStageTargetTrappedInMud())
                 {
                     Debug.Log("Stage " + level + " TrappedInMud target number wrong!====");
                 }
             }
 
-            if (StageData.GetInstance().GetGatherType(4) == 22 || StageData.GetInstance().GetGatherType(4) == 23)
+            if (StageData.GetInstance().GetGatherType(4) == GameCube.TRAPPED || StageData.GetInstance().GetGatherType(4) == GameCube.TRAPPED_IN_MUD)
             {
                 if (GetGatherTarget(4) > 2)
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(4) == 22
+                else if (StageData.GetInstance().GetGatherType(4) == GameCube.TRAPPED
                     && GetGatherTarget(4) != StageData.GetInstance().GetStageTargetTrapped())
                 {
                     Debug.Log("Stage " + level + " Trapped target number wrong!====");
                 }
-                else if (StageData.GetInstance().GetGatherType(4) == 23
+                else if (StageData.GetInstance().GetGatherType(4) == GameCube.TRAPPED_IN_MUD
                     && GetGatherTarget(4) != StageData.GetInstance().GetStageTargetTrappedInMud())
                 {
                     Debug.Log("Stage " + level + " TrappedInMud target number wrong!====");
@@ -661,13 +661,13 @@ public partial class StageManager
     public bool IsGatherPig()
     {
         // True if any of the four gather slots asks for type 65.
-        if (StageData.GetInstance().GetGatherType(1) == 65)
+        if (StageData.GetInstance().GetGatherType(1) == GameCube.PIG)
             return true;
-        if (StageData.GetInstance().GetGatherType(2) == 65)
+        if (StageData.GetInstance().GetGatherType(2) == GameCube.PIG)
             return true;
-        if (StageData.GetInstance().GetGatherType(3) == 65)
+        if (StageData.GetInstance().GetGatherType(3) == GameCube.PIG)
             return true;
-        if (StageData.GetInstance().GetGatherType(4) == 65)
+        if (StageData.GetInstance().GetGatherType(4) == GameCube.PIG)
             return true;
         return false;
     }
@@ -740,22 +740,22 @@ public partial class StageManager
                 // _targetPigNum.
                 if (IsGatherPig())
                 {
-                    if (StageData.GetInstance().GetGatherType(1) == 65)
+                    if (StageData.GetInstance().GetGatherType(1) == GameCube.PIG)
                     {
                         _pigNum = 0;
                         _targetPigNum = GetGatherTarget(1);
                     }
-                    if (StageData.GetInstance().GetGatherType(2) == 65)
+                    if (StageData.GetInstance().GetGatherType(2) == GameCube.PIG)
                     {
                         _pigNum = 0;
                         _targetPigNum = GetGatherTarget(2);
                     }
-                    if (StageData.GetInstance().GetGatherType(3) == 65)
+                    if (StageData.GetInstance().GetGatherType(3) == GameCube.PIG)
                     {
                         _pigNum = 0;
                         _targetPigNum = GetGatherTarget(3);
                     }
-                    if (StageData.GetInstance().GetGatherType(4) == 65)
+                    if (StageData.GetInstance().GetGatherType(4) == GameCube.PIG)
                     {
                         _pigNum = 0;
                         _targetPigNum = GetGatherTarget(4);
@@ -1014,7 +1014,7 @@ public partial class StageManager
             return false;
         }
 
-        return (_stageData[x, y] == 59);
+        return (_stageData[x, y] == GameCube.SUN);
     }
 
     //11.12
@@ -1029,7 +1029,7 @@ public partial class StageManager
             return false;
         }
 
-        return (_stageData[x, y] == 64);
+        return (_stageData[x, y] == GameCube.KEY);
     }
 
     //11.12-KT
@@ -1044,7 +1044,7 @@ public partial class StageManager
             return false;
         }
 
-        return (_stageData[x, y] == 93);
+        return (_stageData[x, y] == GameCube.KEY_CLOUD_CHAIN1);
     }
 
     //11.12-KT
@@ -1074,7 +1074,7 @@ public partial class StageManager
             return false;
         }
 
-        return (_stageData[x, y] == 95);
+        return (_stageData[x, y] == GameCube.KEY_CLOUD_CHAIN3);
     }
 
     //-----------------------------------------------------------
@@ -1092,7 +1092,7 @@ public partial class StageManager
             return false;
         }
 
-        return (_stageData[x, y] == 1);
+        return (_stageData[x, y] == GameCube.WALL);
     }
 
     //10.13
@@ -1116,8 +1116,8 @@ public partial class StageManager
             return true;
         }
 
-        return (_stageData[x, y] == 1
-            || _stageData[x, y] == 931  //cloud
+        return (_stageData[x, y] == GameCube.WALL
+            || _stageData[x, y] == GameCube.CLOUD_WALL
             );
     }
 }
