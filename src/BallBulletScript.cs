@@ -9,7 +9,7 @@ public class BallBulletScript : MonoBehaviour {
 	int _type;
 	GameCube targetScript;
 	
-	public const int FLAY_FRAMES = 60;
+	public const int FLY_FRAMES = 60;
 	
 	public const float FLY_DOWN_TWEEN_TIME = 0.4f;
 	
@@ -35,7 +35,7 @@ public class BallBulletScript : MonoBehaviour {
 			return;
 		}
 		
-		if(_frameIndex >= FLAY_FRAMES)
+		if(_frameIndex >= FLY_FRAMES)
 		{
 			if(targetScript!=null && !targetScript.IsPowerCube())
 			{
@@ -50,10 +50,10 @@ public class BallBulletScript : MonoBehaviour {
 		}
 		
 		// Dividing the remaining gap by frames left lands exactly on the target on the last frame.
-		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLAY_FRAMES-_frameIndex);
+		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLY_FRAMES-_frameIndex);
 		transform.localPosition += direction;
 		// Upward lift shrinks to zero as the bullet arrives, giving an arc: 29.5 units on frame 1.
-		transform.localPosition += new Vector3(0,(FLAY_FRAMES-_frameIndex) * 0.5f,0);
+		transform.localPosition += new Vector3(0,(FLY_FRAMES-_frameIndex) * 0.5f,0);
 		
 		
 		

@@ -9,7 +9,7 @@ public class EggyBulletScript : MonoBehaviour {
 	int _type;
 	GameCube targetScript;
 	
-	public const int FLAY_FRAMES = 60;
+	public const int FLY_FRAMES = 60;
 	
 	public const float FLY_DOWN_TWEEN_TIME = 0.4f;
 
@@ -34,7 +34,7 @@ public class EggyBulletScript : MonoBehaviour {
 			return;
 		}
 		
-		if(_frameIndex >= FLAY_FRAMES)
+		if(_frameIndex >= FLY_FRAMES)
 		{
 			if(targetScript!=null && !targetScript.IsPowerCube())
 			{
@@ -48,10 +48,10 @@ public class EggyBulletScript : MonoBehaviour {
 		}
 		
 		// Divides the remaining gap by frames left so the last frame arrives on target.
-		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLAY_FRAMES-_frameIndex);
+		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLY_FRAMES-_frameIndex);
 		transform.localPosition += direction;
 		// Lift of 0.5 per remaining frame makes an arc that flattens on arrival.
-		transform.localPosition += new Vector3(0,(FLAY_FRAMES-_frameIndex) * 0.5f,0);
+		transform.localPosition += new Vector3(0,(FLY_FRAMES-_frameIndex) * 0.5f,0);
 		
 		
 		

@@ -7,7 +7,7 @@ public class FireBulletScript : MonoBehaviour {
 
 	GameCube targetScript;
 	
-	public const int FLAY_FRAMES = 60;
+	public const int FLY_FRAMES = 60;
 
 	int _frameIndex;
 	// Use this for initialization
@@ -27,7 +27,7 @@ public class FireBulletScript : MonoBehaviour {
 			return;
 		}
 		
-		if(_frameIndex >= FLAY_FRAMES)
+		if(_frameIndex >= FLY_FRAMES)
 		{
 			if(targetScript!=null)
 			{
@@ -40,11 +40,11 @@ public class FireBulletScript : MonoBehaviour {
 			return;
 		}
 
-		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLAY_FRAMES-_frameIndex);
+		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLY_FRAMES-_frameIndex);
 		transform.localPosition += direction;
 		// Lift is 0.03 per remaining frame, a much flatter arc than the other bullets: 1.77 units
 		// on frame 1.
-		transform.localPosition += new Vector3(0,(FLAY_FRAMES-_frameIndex) * 0.03f,0);
+		transform.localPosition += new Vector3(0,(FLY_FRAMES-_frameIndex) * 0.03f,0);
 		
 		
 		

@@ -9,7 +9,7 @@ public class HoneyBulletScript : MonoBehaviour {
 	int _type;
 	GameCube targetScript;
 	
-	public const int FLAY_FRAMES = 60;
+	public const int FLY_FRAMES = 60;
 	
 	public const float FLY_DOWN_TWEEN_TIME = 0.3f;
 	
@@ -34,7 +34,7 @@ public class HoneyBulletScript : MonoBehaviour {
 			return;
 		}
 		
-		if(_frameIndex >= FLAY_FRAMES)
+		if(_frameIndex >= FLY_FRAMES)
 		{
 			if(targetScript!=null)
 			{
@@ -47,10 +47,10 @@ public class HoneyBulletScript : MonoBehaviour {
 		}
 		
 		// Remaining gap over frames left lands on target on the final frame.
-		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLAY_FRAMES-_frameIndex);
+		Vector3 direction = (targetScript.transform.localPosition-transform.localPosition)/(FLY_FRAMES-_frameIndex);
 		transform.localPosition += direction;
 		// Lift of 0.5 per remaining frame arcs the flight.
-		transform.localPosition += new Vector3(0,(FLAY_FRAMES-_frameIndex) * 0.5f,0);
+		transform.localPosition += new Vector3(0,(FLY_FRAMES-_frameIndex) * 0.5f,0);
 		
 		Vector3 orig= transform.localPosition;
 		// Y is capped half a tile below the top row.

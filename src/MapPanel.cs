@@ -183,7 +183,7 @@ public class MapPanel : MonoBehaviour {
 		// closely spaced stages burst on successive frames.
 		if(stages[_touringStageNum-1].transform.localPosition.y <= _tourMapYPos)
 		{
-			BurtstStageN(_touringStageNum);
+			BurstStageN(_touringStageNum);
 
 			_touringStageNum ++;
 			if(_touringStageNum > STAGE_NUM)
@@ -193,7 +193,7 @@ public class MapPanel : MonoBehaviour {
 		}
 	}
 
-	void BurtstStageN(int n)
+	void BurstStageN(int n)
 	{
 		GameObject stageObj = transform.Find("AAATempO").Find("Stage"+n.ToString()).gameObject;
 		if (stageObj != null) 

@@ -7,9 +7,9 @@ public class WaterFlowScript : MonoBehaviour {
 	UISprite _sprite;
 	bool jumping;
 	const int MAX_FRAMES = 30;
-	int fishFrameIndex;
+	int frameIndex;
 	const int FISH_JUMP_RATE=100;
-	const int JUMP_FRAME_GAP=2;
+	const int FRAME_GAP=2;
 	
 	// Use this for initialization
 	void Start () {
@@ -19,17 +19,17 @@ public class WaterFlowScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		fishFrameIndex ++;
+		frameIndex ++;
 		// After frame 61 the counter wraps to 2 and the first image is shown again.
-		if(fishFrameIndex > 61)
+		if(frameIndex > 61)
 		{
-			fishFrameIndex=2;
+			frameIndex=2;
 			_sprite.spriteName = "waterflow0001";
 			return;
 		}
-		if(fishFrameIndex%2 == 0)
+		if(frameIndex%FRAME_GAP == 0)
 		{
-			_sprite.spriteName = "waterflow" + (fishFrameIndex/2).ToString("0000");
+			_sprite.spriteName = "waterflow" + (frameIndex/FRAME_GAP).ToString("0000");
 		}
 	}
 }
